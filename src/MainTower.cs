@@ -1,0 +1,6 @@
+/// <summary>
+/// Adds nothing to BaseTower.
+/// </summary>
+public class MainTower : BaseTower
+{
+}
