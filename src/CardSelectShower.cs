@@ -1,7 +1,5 @@
-using Dalsaza.Helper.Misc;
 using Dalsaza.Helper.Singleton;
 using Dalsaza.SpecialData;
-using Dalsaza.system.Entitys.Player;
 using JetBrains.Annotations;
 using TMPro;
 using UnityEngine;

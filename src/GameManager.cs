@@ -27,9 +27,6 @@ public class GameManager : StateBase
     public static TutorialManager tutorial;
     public static MergeManager mergeManager;
     public static Rate rate;
-    /// <summary>
-    /// energySystem is never assigned in Awake, yet SaveData uses it.
-    /// </summary>
     public static EnergySystem energySystem;
 
     public static bool _playing = false;
@@ -54,6 +51,7 @@ public class GameManager : StateBase
         tutorial = FindObjectOfType<TutorialManager>(true);
         mergeManager = FindObjectOfType<MergeManager>(true);
         rate = FindObjectOfType<Rate>(true);
+        energySystem = FindObjectOfType<EnergySystem>(true);
 
         // Init order matters: the timeline comes before level, menu and upgrade, because their
         // Init calls read GameManager.timeLine.now.

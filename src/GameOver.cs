@@ -1,5 +1,3 @@
-using Dalsaza.SpecialData.SledgeHammer;
-using Dalsaza.system.Entitys.Player;
 using TMPro;
 using UnityEngine;
 using UnityEngine.Events;
@@ -46,7 +44,7 @@ public class GameOver : MonoBehaviour
         // Single reward is wrapped in a one-item array.
         Show(new CurrencyManager.CurrencyNeeded[1] { _reward },_mainMenu,_showX2);
     }
-    public void Show(CurrencyManager.CurrencyNeeded[] _reward, UnityAction<bool> _mainMenu ,bool _showX2)
+    public void Show(CurrencyManager.CurrencyNeeded[] _reward, UnityAction<bool> _mainMenu ,bool _showX2 = true)
     {
         // Hides all showers first so ones left over from a longer previous reward list disappear.
         for (int i = 0, b = reward.Length;i < b; i++)
@@ -55,7 +53,7 @@ public class GameOver : MonoBehaviour
         }
         mainMenu = _mainMenu;
         x2=false;
-        rewardValue=  _reward;
+        rewardValue=  (CurrencyManager.CurrencyNeeded[])_reward.Clone();
         root.SetActive(true);
         for (int i = 0; i < rewardValue.Length; i++)
         {

@@ -43,7 +43,7 @@ public class ItemMerge : MonoBehaviour , Dalsaza.Tool.ObjectPool.ObjectPoolInter
     /// Spawns a fresh character from the data; the wrapper becomes its child, so moving the
     /// character moves the click collider too.
     /// </summary>
-    public void Born(Vector2 _Place, MergeSoldierData _data,bool _isenemy)
+    public void Born(Vector2 _Place, MergeSoldierData _data,bool _isenemy = false)
     {
         Select = false;
         gameObject.SetActive(true);

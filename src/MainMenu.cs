@@ -1,7 +1,6 @@
 using Dalsaza.Helper.Singleton;
 using Dalsaza.SpecialData;
 using Dalsaza.system.Language;
-using LTRToRTL;
 using RTLTMPro;
 using System;
 using UnityEngine;

@@ -1,12 +1,10 @@
 using BreakInfinity;
 using CodeStage.AntiCheat.ObscuredTypes;
-using Dalsaza.Pool;
 using Dalsaza.SpecialData.Language;
 using Dalsaza.SpecialData.Sound;
 using Dalsaza.system.Currency;
 using Dalsaza.Tool.ObjectPool;
 using Dalsaza.Tool.Upgrade;
-using MPUIKIT;
 using Newtonsoft.Json;
 using System.Collections;
 using System.Collections.Generic;

@@ -101,11 +101,10 @@ public class MergePanel : StateBase
 
         switch (_state)
         {
-            case GameManager.State.Merge_Match_Find_Start:
-            case GameManager.State.Merge_Match_Find_Ready:
-            case GameManager.State.Merge_Match_Find_Lose_Win:
-            case GameManager.State.Main_Menu:
-            case GameManager.State.Game_Play:
+            case GameManager.State.Selecenemy_Merge:
+            case GameManager.State.GamePlay_Merge:
+            case GameManager.State.MainMenu:
+            case GameManager.State.GamePlay:
                 Hide();
                 break;
             case GameManager.State.Game_Merge:

@@ -1,0 +1,6 @@
+/// <summary>
+/// The win screen: a GameOver of its own.
+/// </summary>
+public class Win : GameOver
+{
+}
