@@ -189,7 +189,8 @@ public class LevelManager : StateBase {
             type = typeReward.type,
             count = totalReward + GameManager.timeLine.now.nowStage.reward.count
         }, (bool value)=> 
-        { MainMenu(value);
+        { totalReward += GameManager.timeLine.now.nowStage.reward.count;
+            MainMenu(value);
             // The wave advances only after the player dismisses the win screen.
             GameManager.timeLine.WinWave();
             GameManager.rate.Show();
