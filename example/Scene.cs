@@ -281,9 +281,10 @@ public static class Scene
         level.stainPool = new ObjectPool<GameObjectPoolDefault> { prefab = stain, count = 4 };
         level.rewardShower.icons = new ObjectPool<GameObjectPoolDefault> { prefab = icon, count = 4 };
         level.HUD.cards = new ObjectPool<CardSelectShower> { prefab = card, parent = level.HUD.root.transform, count = 3 };
-        var pause = Add<Button>("pause_btn", level.HUD.root.transform);
-        pause.onClick.AddListener(level.Pause);
-        Add<Button>("continue_btn", level.HUD.root.transform).onClick.AddListener(level.Continue);
+        var paused = Node("paused", level.HUD.root.transform);
+        paused.SetActive(false);
+        Add<Button>("pause_btn", level.HUD.root.transform).onClick.AddListener(() => { level.Pause(); paused.SetActive(true); });
+        Add<Button>("continue_btn", paused.transform).onClick.AddListener(() => { level.Continue(); paused.SetActive(false); });
         Under(level.HUD.root.transform, level.extraFood_ads, level.timeUp_ads);
         Hint(level.HUD.root.transform, Tutorial.Make_First_Soldier);
         foreach (var end in new GameOver[] { level.gameOver, level.win })

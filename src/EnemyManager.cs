@@ -54,8 +54,8 @@ public class EnemyManager : SpawnCharacter
                 yield return new WaitForSeconds(data.spawns[a].delay);
                 Characater unit = pools[(int)data.spawns[a].type].EmptyObject;
                 Vector2 pos = new Vector2(transform.position.x + Random.Range(rangeMakeX.x, rangeMakeX.y), Random.Range(rangeMakeY.x, rangeMakeY.y));
-                Add(unit);
                 unit.Born(isEnemy, false, pos, new Vector2(-pos.x, pos.y));
+                Add(unit);
             }
         }
     }

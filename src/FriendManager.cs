@@ -147,10 +147,10 @@ public class FriendManager : SpawnCharacter
             // rangeMakeY.
             pos.x = transform.position.x + UnityEngine.Random.RandomRange(rangeMakeX.x, rangeMakeX.y);
             pos.y = UnityEngine.Random.RandomRange(rangeMakeY.x, rangeMakeY.y);
-            Add(cashSpawn);
             // The target is the point mirrored in X, sending the unit toward the opposite side of
             // the field.
             cashSpawn.Born(isEnemy, false,pos,new Vector2(-pos.x, pos.y));
+            Add(cashSpawn);
             UpdatePowerShower();
             GameManager.Vibrate(2);
         }

@@ -154,6 +154,7 @@ public class ItemMerge : MonoBehaviour , Dalsaza.Tool.ObjectPool.ObjectPoolInter
         Dalsaza.SpecialData.Language.Soldiers now= characater.Name;
         MergeSoldierData nextLevel= GameManager.mergeManager.NextLevel(now);
         GameManager.mergeManager.Merged = true;
+        GameManager.mergeManager.toutorial_obj.SetActive(false);
         if (nextLevel!=null)
         {
             Hide();
@@ -195,7 +196,7 @@ public class ItemMerge : MonoBehaviour , Dalsaza.Tool.ObjectPool.ObjectPoolInter
         {
             // Dropped on another unit of the same type: the dragged one levels up and this one is
             // removed; a failed level up keeps both.
-            if(MergeManager.selected.characater.Name == characater.Name)
+            if(MergeManager.selected != null && MergeManager.selected.characater.Name == characater.Name)
             {
                 if(MergeManager.selected.LevelUp())
                 {

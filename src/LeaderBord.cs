@@ -12,6 +12,11 @@ public class LeaderBord : MonoBehaviour
 
     public string GetRandomname => names[Random.Range(0, names.Length)];
 
+    private void OnEnable()
+    {
+        UpdateCup();
+    }
+
     public void UpdateCup()
     {
         cup_txt.text = new CurrencyManager.CurrencyNeeded { type = CurrencyManager.Type.Cup }.nowValue.ToString();

@@ -163,8 +163,8 @@ public class LevelManager : StateBase {
         },MainMenu,true);
         Time.timeScale = 1;
         // Every defeat step is offered; the tutorial acts only on whichever one is currently due.
-        Singleton<TutorialManager>.Instance.Next(Tutorial.Four_Defaet);
         Singleton<TutorialManager>.Instance.Next(Tutorial.Five_Defaet);
+        Singleton<TutorialManager>.Instance.Next(Tutorial.Four_Defaet);
         Singleton<TutorialManager>.Instance.Next(Tutorial.Third_Defaet);
         Singleton<TutorialManager>.Instance.Next(Tutorial.Second_Defaet);
         stainPool.HideAll();
