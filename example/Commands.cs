@@ -1,4 +1,3 @@
-using Dalsaza.system.Currency;
 using System;
 using System.Globalization;
 using System.Linq;
@@ -11,14 +10,11 @@ using UnityEngine.UI;
 /// </summary>
 public class Commands
 {
-    public GameObject scene;
-
     /// <summary>
     /// Runs the loaded scene's first frame, where the Start calls happen.
     /// </summary>
-    public Commands(GameObject _scene)
+    public Commands()
     {
-        scene = _scene;
         Host.Frame();
     }
 
@@ -47,28 +43,35 @@ public class Commands
         if (w.Length == 0 || w[0].StartsWith("#"))
             return;
         Console.WriteLine("> " + _line.Trim());
-        switch (w[0])
+        try
         {
-            case "click":
-                Click(w[1], w.Length > 2 ? int.Parse(w[2]) : 1);
-                Host.Frame();
-                break;
-            case "wait":
-                Frames(F(w[1]));
-                break;
-            case "drag":
-                Drag(new Vector2(F(w[1]), F(w[2])), new Vector2(F(w[3]), F(w[4])));
-                break;
-            case "key":
-                Input.PressKey(w[1] == "space" ? KeyCode.Space : (KeyCode)Enum.Parse(typeof(KeyCode), w[1], true));
-                Host.Frame();
-                break;
-            case "show":
-                Show();
-                break;
-            default:
-                Console.WriteLine("unknown command: " + w[0]);
-                break;
+            switch (w[0])
+            {
+                case "click":
+                    Click(w[1], w.Length > 2 ? int.Parse(w[2]) : 1);
+                    Host.Frame();
+                    break;
+                case "wait":
+                    Frames(F(w[1]));
+                    break;
+                case "drag":
+                    Drag(new Vector2(F(w[1]), F(w[2])), new Vector2(F(w[3]), F(w[4])));
+                    break;
+                case "key":
+                    Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), w[1], true));
+                    Host.Frame();
+                    break;
+                case "show":
+                    Show();
+                    break;
+                default:
+                    Console.WriteLine("unknown command: " + w[0]);
+                    break;
+            }
+        }
+        catch (Exception x) when (x is FormatException || x is OverflowException || x is ArgumentException || x is IndexOutOfRangeException)
+        {
+            Console.WriteLine("bad command: " + _line.Trim());
         }
     }
 

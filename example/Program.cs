@@ -8,8 +8,8 @@ public static class Program
 {
     public static void Main()
     {
-        UnityEngine.Random.InitState(Environment.TickCount);
-        var commands = new Commands(Scene.Build());
+        Scene.Build();
+        var commands = new Commands();
         string line;
         while ((line = Console.ReadLine()) != null)
             commands.Run(line);

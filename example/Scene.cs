@@ -1,4 +1,3 @@
-using BreakInfinity;
 using Dalsaza.Client.Sound;
 using Dalsaza.Controller.Rate;
 using Dalsaza.SpecialData;
@@ -142,15 +141,18 @@ public static class Scene
         at.text = "Tutorial: " + _state;
         before.text = "Tutorial: before " + _state;
         t.state = _state;
-        t.inState = new UnityEngine.Events.UnityEvent();
-        t.notState = new UnityEngine.Events.UnityEvent();
-        t.tutorialState = new UnityEngine.Events.UnityEvent();
-        t.normalState = new UnityEngine.Events.UnityEvent();
-        t.inState.AddListener(() => at.gameObject.SetActive(true));
-        t.notState.AddListener(() => at.gameObject.SetActive(false));
-        t.tutorialState.AddListener(() => before.gameObject.SetActive(true));
-        t.normalState.AddListener(() => before.gameObject.SetActive(false));
+        t.inState = Show(at, true);
+        t.notState = Show(at, false);
+        t.tutorialState = Show(before, true);
+        t.normalState = Show(before, false);
         return t;
+
+        UnityEngine.Events.UnityEvent Show(Component _text, bool _on)
+        {
+            var e = new UnityEngine.Events.UnityEvent();
+            e.AddListener(() => _text.gameObject.SetActive(_on));
+            return e;
+        }
     }
 
     //------------------------------------------ The scene
@@ -206,8 +208,7 @@ public static class Scene
         // Managers.
         var camera = Add<Camera>("Camera", scene);
         camera.gameObject.AddComponent<CameraShake>();
-        var gm = new GameObject("Managers").transform;
-        gm.SetParent(scene);
+        var gm = Node("Managers", scene).transform;
         var tutorial = Add<TutorialManager>("TutorialManager", gm);
         tutorial.tutorials = Enum.GetNames(typeof(Tutorial)).Select(n => new TutorialManager.Item { name = n }).ToArray();
         var sound = Add<SoundController>("SoundController", gm);
@@ -313,9 +314,12 @@ public static class Scene
         merge.level.mergeValue = Price(CurrencyManager.Type.Cup, 100);
         merge.level.priceChangeEnemy = Price(CurrencyManager.Type.Merge_Coin, 5);
         merge.leaderBord.names = new[] { "Arthur", "Brienne", "Cedric", "Dora" };
-        merge.upgradePanel.upgrades = categories.Select(c => Add<UpgradeSingle>(c.name, merge.upgradePanel.root.transform)).ToArray();
-        for (int a = 0; a < categories.Length; a++)
-            merge.upgradePanel.upgrades[a].data = categories[a].index;
+        merge.upgradePanel.upgrades = categories.Select(c =>
+        {
+            var u = Add<UpgradeSingle>(c.name, merge.upgradePanel.root.transform);
+            u.data = c.index;
+            return u;
+        }).ToArray();
 
         foreach (var closed in new[] { energy.root, rate.root, pack.root, panel.loading_obj, merge.upgradePanel.root })
             closed.SetActive(false);

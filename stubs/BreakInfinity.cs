@@ -14,7 +14,7 @@ namespace BreakInfinity
         public long exponent;
         static readonly CultureInfo inv = CultureInfo.InvariantCulture;
 
-        public static readonly BigDouble Zero = new BigDouble(0.0), One = new BigDouble(1.0);
+        public static readonly BigDouble One = new BigDouble(1.0);
 
         public BigDouble(double _value)
         {
@@ -56,7 +56,6 @@ namespace BreakInfinity
         static bool Fits(BigDouble a, BigDouble b) => Math.Abs(a.exponent) < 150 && Math.Abs(b.exponent) < 150;
 
         public static implicit operator BigDouble(int _value) => new BigDouble((double)_value);
-        public static implicit operator BigDouble(long _value) => new BigDouble((double)_value);
         public static implicit operator BigDouble(double _value) => new BigDouble(_value);
 
         public static BigDouble operator -(BigDouble a) => new BigDouble(-a.mantissa, a.exponent);

@@ -10,6 +10,5 @@ namespace CodeStage.AntiCheat.ObscuredTypes
         [SerializeField] int value;
         public static implicit operator ObscuredInt(int _value) => new ObscuredInt { value = _value };
         public static implicit operator int(ObscuredInt _value) => _value.value;
-        public override string ToString() => value.ToString();
     }
 }

@@ -48,7 +48,8 @@ public abstract class Play : IDisposable
         Time.timeScale = 1;
         ShopManager.Instance.pay = false;
         HapticFeedback.last = null;
-        cmd = new Commands(Scene.Build());
+        Scene.Build();
+        cmd = new Commands();
     }
 
     protected void Run(params string[] _lines)

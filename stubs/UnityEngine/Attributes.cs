@@ -10,11 +10,6 @@ namespace UnityEngine
         public HeaderAttribute(string _header) { }
     }
 
-    public class TooltipAttribute : Attribute
-    {
-        public TooltipAttribute(string _tooltip) { }
-    }
-
     public class CreateAssetMenuAttribute : Attribute
     {
         public string fileName, menuName;

@@ -14,7 +14,6 @@ namespace UnityEngine
         public override string name { get => go.name; set => go.name = value; }
         public T GetComponent<T>() => go.GetComponent<T>();
         public T GetComponentInChildren<T>() => go.GetComponentInChildren<T>();
-        public T[] GetComponentsInChildren<T>(bool includeInactive) => go.GetComponentsInChildren<T>(includeInactive);
     }
 
     public class Behaviour : Component
@@ -25,7 +24,6 @@ namespace UnityEngine
             get => on;
             set { on = value; Host.Wake(this, Host.On(go)); }
         }
-        internal bool isActiveAndEnabled => on && go.activeInHierarchy;
     }
 
     public class MonoBehaviour : Behaviour
@@ -44,10 +42,6 @@ namespace UnityEngine
             Host.co.Add(c);
             Host.Step(c);
             return c;
-        }
-        public void StopCoroutine(Coroutine _routine)
-        {
-            if (_routine != null) _routine.done = true;
         }
         public void StopAllCoroutines()
         {
@@ -137,10 +131,7 @@ namespace UnityEngine
 
     public class ParticleSystem : Component
     {
-        public bool isPlaying { get; private set; }
-        public void Play() => isPlaying = true;
-        public void Play(bool _withChildren) => isPlaying = true;
-        public void Stop() => isPlaying = false;
+        public void Play(bool _withChildren) { }
     }
 
     public class BoxCollider2D : Behaviour
@@ -149,7 +140,7 @@ namespace UnityEngine
         public bool OverlapPoint(Vector2 _point)
         {
             Vector2 c = (Vector2)transform.position + offset;
-            return isActiveAndEnabled && Math.Abs(_point.x - c.x) <= size.x / 2 && Math.Abs(_point.y - c.y) <= size.y / 2;
+            return live && Math.Abs(_point.x - c.x) <= size.x / 2 && Math.Abs(_point.y - c.y) <= size.y / 2;
         }
     }
 
@@ -157,6 +148,6 @@ namespace UnityEngine
     {
         public float radius = 0.5f;
         public Vector2 offset;
-        public bool OverlapPoint(Vector2 _point) => isActiveAndEnabled && Vector2.Distance(_point, (Vector2)transform.position + offset) <= radius;
+        public bool OverlapPoint(Vector2 _point) => live && Vector2.Distance(_point, (Vector2)transform.position + offset) <= radius;
     }
 }

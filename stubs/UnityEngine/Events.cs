@@ -12,7 +12,6 @@ namespace UnityEngine.Events
     {
         List<UnityAction> calls = new List<UnityAction>();
         public void AddListener(UnityAction _call) => calls.Add(_call);
-        public void RemoveListener(UnityAction _call) => calls.Remove(_call);
         public void RemoveAllListeners() => calls.Clear();
         public void Invoke()
         {

@@ -10,7 +10,6 @@ namespace UnityEngine
         public Transform transform;
         public GameObject gameObject => this;
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string _name)
         {
             name = _name;
@@ -63,7 +62,7 @@ namespace UnityEngine
             return l.ToArray();
         }
 
-        static void Collect<T>(Transform t, bool inc, List<T> l)
+        internal static void Collect<T>(Transform t, bool inc, List<T> l)
         {
             if (!inc && !t.gameObject.activeInHierarchy) return;
             foreach (var c in t.gameObject.comps)

@@ -50,6 +50,7 @@ namespace UnityEngine
             Each("Update");
             foreach (var c in co.ToArray())
             {
+                if (!c.owner) c.done = true;
                 if (c.done || c.frame == frame || c.wait != null && !c.wait.done || Time.now < c.until - 1e-6) continue;
                 c.wait = null;
                 Step(c);
@@ -83,14 +84,8 @@ namespace UnityEngine
         internal static List<Component> All()
         {
             var l = new List<Component>();
-            foreach (var t in roots) Walk(t, l);
+            foreach (var t in roots) GameObject.Collect(t, true, l);
             return l;
-        }
-
-        static void Walk(Transform t, List<Component> l)
-        {
-            l.AddRange(t.gameObject.comps);
-            foreach (var k in t.kids) Walk(k, l);
         }
 
         static void Each(string _message)
@@ -120,6 +115,7 @@ namespace UnityEngine
         internal static void Wake(Component c, bool on)
         {
             if (c.dead) return;
+            on = on && On(c.go);
             if (on && !c.awake)
             {
                 c.awake = true;
@@ -153,8 +149,7 @@ namespace UnityEngine
             else if (o is Component c)
             {
                 Wake(c, false);
-                if (c.awake) Call(c, "OnDestroy");
-                c.dead = true;
+                End(c);
                 c.go.comps.Remove(c);
             }
             else o.dead = true;
@@ -162,13 +157,15 @@ namespace UnityEngine
 
         static void Bury(GameObject g)
         {
-            foreach (var c in g.comps.ToArray())
-            {
-                if (c.awake) Call(c, "OnDestroy");
-                c.dead = true;
-            }
+            foreach (var c in g.comps.ToArray()) End(c);
             g.dead = true;
             foreach (var k in g.transform.kids.ToArray()) Bury(k.gameObject);
+        }
+
+        static void End(Component c)
+        {
+            if (c.awake) Call(c, "OnDestroy");
+            c.dead = true;
         }
 
         internal static void Call(Component c, string _message)

@@ -108,23 +108,13 @@ namespace UnityEngine
             if (v == null || v is string || v.GetType().IsValueType) return v;
             if (v is Object) return map.TryGetValue(v, out var m) ? m : v;
             var t = v.GetType();
-            if (v is Array a)
+            if (v is Array || t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>))
             {
-                var n = Array.CreateInstance(t.GetElementType(), a.Length);
-                for (int i = 0; i < a.Length; i++)
+                var n = (IList)(v is Array a ? a.Clone() : Activator.CreateInstance(t, v));
+                for (int i = 0; i < n.Count; i++)
                 {
-                    var e = Copy(a.GetValue(i), map);
-                    n.SetValue(e == Skip ? null : e, i);
-                }
-                return n;
-            }
-            if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>))
-            {
-                var n = (IList)Activator.CreateInstance(t);
-                foreach (var i in (IList)v)
-                {
-                    var e = Copy(i, map);
-                    n.Add(e == Skip ? null : e);
+                    var e = Copy(n[i], map);
+                    n[i] = e == Skip ? null : e;
                 }
                 return n;
             }

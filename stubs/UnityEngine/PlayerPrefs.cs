@@ -31,8 +31,6 @@ namespace UnityEngine
         public static void SetInt(string _key, int _value) => Data[_key] = _value;
         public static string GetString(string _key, string _default = "") => Data.TryGetValue(_key, out var v) && v is string s ? s : _default;
         public static void SetString(string _key, string _value) => Data[_key] = _value;
-        public static bool HasKey(string _key) => Data.ContainsKey(_key);
-        public static void DeleteKey(string _key) => Data.Remove(_key);
         public static void DeleteAll() => Data.Clear();
         public static void Save() => File.WriteAllText(path, JsonSerializer.Serialize(Data));
         /// Host: forgets what is in memory, so the next read loads the file (a restart).

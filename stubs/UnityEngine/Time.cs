@@ -7,8 +7,6 @@ namespace UnityEngine
     {
         public static float deltaTime, unscaledDeltaTime, fixedDeltaTime = 0.02f, timeScale = 1;
         internal static double now;
-        /// Scaled seconds since the scene was loaded.
-        public static float time => (float)now;
     }
 
     public static class Application
@@ -48,7 +46,6 @@ namespace UnityEngine
         {
             if (unityLogger.logEnabled) Console.Out.WriteLine(_message);
         }
-        public static void LogWarning(object _message) => Log("Warning: " + _message);
         public static void LogError(object _message) => Log("Error: " + _message);
         public static void DrawLine(Vector3 _start, Vector3 _end, Color _color) { }
     }
