@@ -41,7 +41,7 @@ public class CardSelectShower : MonoBehaviour, Dalsaza.Tool.ObjectPool.ObjectPoo
     }
     public void UpdateShower()
     {
-        btn.interactable=GameManager.level.friend.nowPower>= (int)soldier.powerNeeded;
+        btn.interactable=soldier.unlock && GameManager.level.friend.nowPower>= (int)soldier.powerNeeded;
         if (btn.interactable)
         {
             // Becoming affordable advances the tutorial when it is waiting on this step.

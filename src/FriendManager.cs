@@ -104,9 +104,11 @@ public class FriendManager : SpawnCharacter
     public void Select(int _index)
     {
         indexSelect = _index;
-        // The spawn is attempted before the missions are counted, so a press without enough energy
-        // still counts toward the spawn missions.
-        SpawnCharacterRandom();
+        // Only a unit that spawned counts toward the spawn missions.
+        if (!SpawnCharacterRandom())
+        {
+            return;
+        }
 
         switch (indexSelect)
         {
@@ -130,11 +132,11 @@ public class FriendManager : SpawnCharacter
         }
     }
 
-    private void SpawnCharacterRandom()
+    private bool SpawnCharacterRandom()
     {
         if (indexSelect==-1)
         {
-            return;
+            return false;
         }
 
         // Energy is spent only when it covers the prefab's cost; otherwise nothing spawns and the
@@ -153,7 +155,9 @@ public class FriendManager : SpawnCharacter
             Add(cashSpawn);
             UpdatePowerShower();
             GameManager.Vibrate(2);
+            return true;
         }
+        return false;
     }
 
     private void End()

@@ -172,7 +172,7 @@ public class MainMenu : StateBase {
 
     public void UpdateWave()
     {
-        // Availability is read once here; it is not refreshed when the stage changes.
+        // TimeLine.UpdateShower calls this again whenever the stage changes.
         next_btn.interactable = GameManager.timeLine.now.ChekNext;
         next_btn.onClick.RemoveAllListeners();
         next_btn.onClick.AddListener(NextStage);

@@ -78,6 +78,7 @@ public class Jobs : Play
     public void Job04_Battle_EnergyCardsUnitsAndWin()
     {
         Start();
+        GameManager.timeLine.nowStage.soldiers[1].unlock = false;
         Run("click start_btn");
         Assert.Equal(2, Friend.nowPower);
         Assert.False(B("card/btn").interactable);
@@ -102,7 +103,9 @@ public class Jobs : Play
         Run("wait 0.5");
         double next = unit.nowHp.ToDouble();
         bool killed = foe.nowHp <= 0;
-        Run("key space", "click card/btn 3", "click card/btn 3", "click card/btn 3", "wait 12");
+        Run("key space");
+        Assert.False(B("card/btn", 2).interactable, "a locked card");
+        Run("click card/btn 3", "click card/btn 3", "click card/btn 3", "wait 12");
         Assert.True(GameManager.level.enemy.nowHp <= 0);
         Assert.False(GameManager.playing);
         Assert.True(GameManager.level.win.root.activeSelf);
@@ -302,11 +305,13 @@ public class Jobs : Play
         Assert.Equal((int)Tutorial.Second_Defaet, Data.instance.GetInt("Tutorial"));
     }
 
-    [Fact] // Each spawn counts for its soldier's mission and for all units.
+    [Fact] // Each spawn counts for its soldier's mission and for all units; a press short of energy does not.
     public void Job13_DailyMissions_SpawnsCounted()
     {
         Start();
-        Run("click start_btn", "key space", "click card/btn", "click card/btn 2", "click card/btn 2", "click card/btn 3");
+        Run("click start_btn");
+        Friend.Select(1);
+        Run("key space", "click card/btn", "click card/btn 2", "click card/btn 2", "click card/btn 3");
         Assert.Equal(new[] { 1, 2, 1, 4 }, new[] { "FirtsSoldier", "SecondSoldier", "ThirdSoldier", "Units" }
             .Select(m => Data.instance.GetInt("Mission_Spawn_" + m)));
     }
