@@ -277,7 +277,7 @@ public class LevelManager : StateBase {
     {
         // Ad energy bonus is twice the first soldier's cost plus the upgrade index. Example: cost
         // 5 and index 3 gives 13.
-        countAddFood = 2 * friend.pools[0].prefab.powerNeeded + (int)GameManager.upgrade.power.data.index;
+        countAddFood = 2 * friend.pools[0].prefab.powerNeeded + GameManager.upgrade.power.data.index;
         extraFood_ads.Init(countAddFood.ToString(), AddExtraFood);
         timeUp_ads.Init("X1.5", TimesUp);
     }

@@ -635,7 +635,7 @@ public class MergeManager : StateBase
         panel.Loading = true;
         // Random.RandomRange(int,int) excludes the max, so the loading wait is always exactly 1
         // second.
-        yield return new WaitForSeconds((float)Random.RandomRange(1, 2));
+        yield return new WaitForSeconds(Random.RandomRange(1, 2));
         panel.Loading = false;
         MakeLevelEnemy();
         panel.ShowSelectWar();
@@ -663,7 +663,7 @@ public class MergeManager : StateBase
         if (level.priceChangeEnemy.Use("Merge", "SwitchEnemy"))
         {
             panel.Loading = true;
-            yield return new WaitForSeconds((float)Random.RandomRange(1, 2));
+            yield return new WaitForSeconds(Random.RandomRange(1, 2));
             panel.Loading = false;
             MakeLevelEnemy();
         }

@@ -20,8 +20,8 @@ public class TimeLineManager : MonoBehaviour
     /// Save key of the form "&lt;timeline index&gt;__&lt;stage index&gt;".
     /// </summary>
     public string saveString => indexTimeLine.value.ToString() +"__" + now.indexStage.value.ToString();
-    public TimeLine now => times[(int)indexTimeLine.GetInt % length];
-    public StageData nowStage => times[(int)indexTimeLine.GetInt % length].nowStage;
+    public TimeLine now => times[indexTimeLine.GetInt % length];
+    public StageData nowStage => times[indexTimeLine.GetInt % length].nowStage;
 
     public void Init()
     {

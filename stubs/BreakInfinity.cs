@@ -55,7 +55,7 @@ namespace BreakInfinity
 
         static bool Fits(BigDouble a, BigDouble b) => Math.Abs(a.exponent) < 150 && Math.Abs(b.exponent) < 150;
 
-        public static implicit operator BigDouble(int _value) => new BigDouble((double)_value);
+        public static implicit operator BigDouble(int _value) => new BigDouble(_value);
         public static implicit operator BigDouble(double _value) => new BigDouble(_value);
 
         public static BigDouble operator -(BigDouble a) => new BigDouble(-a.mantissa, a.exponent);
