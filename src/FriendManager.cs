@@ -113,16 +113,16 @@ public class FriendManager : SpawnCharacter
         switch (indexSelect)
         {
             case 0:
-                GameManager.dailyMission.Use(DailyMission.Msision.Spawn_FirtsSoldier);
+                GameManager.dailyMission.Use(DailyMission.Mission.Spawn_FirtsSoldier);
                 break;
             case 1:
-                GameManager.dailyMission.Use(DailyMission.Msision.Spawn_SecondSoldier);
+                GameManager.dailyMission.Use(DailyMission.Mission.Spawn_SecondSoldier);
                 break;
             case 2:
-                GameManager.dailyMission.Use(DailyMission.Msision.Spawn_ThirdSoldier);
+                GameManager.dailyMission.Use(DailyMission.Mission.Spawn_ThirdSoldier);
                 break;
         }
-        GameManager.dailyMission.Use(DailyMission.Msision.Spawn_Units);
+        GameManager.dailyMission.Use(DailyMission.Mission.Spawn_Units);
     }
 
     private void SpawnCharacter()

@@ -73,7 +73,7 @@ public class GameManager : StateBase
         GameAnalyticsSDK.GameAnalytics.Initialize();
         // The handler is attached after Initialize, so an initialize event raised during that call
         // is not seen here.
-        GameAnalyticsSDK.GameAnalytics.onInitialize += MyOnRemoteConfigsUpdateFunction;
+        GameAnalyticsSDK.GameAnalytics.onInitialize += OnAnalyticsInitialize;
 
         if (!Application.isEditor)
         {
@@ -82,7 +82,7 @@ public class GameManager : StateBase
         }
     }
 
-    void MyOnRemoteConfigsUpdateFunction(object sender, bool e)
+    void OnAnalyticsInitialize(object sender, bool e)
     {
         Debug.Log("--------GAAAAAAAA");
         Debug.Log(sender.ToString() + "________" + e.ToString());

@@ -40,7 +40,7 @@ public class MergeManager : StateBase
             }
         }
         /// <summary>
-        /// Relative weight used by GetRandomEnemy; the weights of all categories are summed into
+        /// Relative weight used by GetRandomSoldier; the weights of all categories are summed into
         /// sumChance in Init.
         /// </summary>
         public int Chance = 25;
@@ -106,7 +106,7 @@ public class MergeManager : StateBase
         }
         private int indexCash;
         private float distanceCash = 10000;
-        private float cash2;
+        private float distance;
         /// <summary>
         /// Returns the closest character, or null when none exist. A first entry is returned only
         /// if every distance is 10000 or more, since 10000 is the starting "best".
@@ -117,11 +117,11 @@ public class MergeManager : StateBase
             distanceCash = 10000;
             for (int a = 0; a < count; a++)
             {
-                cash2 = Vector2.Distance(_pos, characaters[a].transform.position);
-                if (cash2 < distanceCash)
+                distance = Vector2.Distance(_pos, characaters[a].transform.position);
+                if (distance < distanceCash)
                 {
                     indexCash = a;
-                    distanceCash = cash2;
+                    distanceCash = distance;
                 }
             }
             if (indexCash == -1)
@@ -461,14 +461,14 @@ public class MergeManager : StateBase
             {
                 x = Random.Range(limitXPlayer.x, limitXPlayer.y),
                 y = Random.Range(limitYPlayer.x, limitYPlayer.y)
-            }, GetRandomEnemy);
+            }, GetRandomSoldier);
             // Charged only after the unit is spawned, and saved at once so the purchase persists.
             price.Use("Merge", "MakeItem");
             Save();
             GameManager.Vibrate(2);
         }
     }
-    public MergeSoldierData GetRandomEnemy
+    public MergeSoldierData GetRandomSoldier
     {
         get
         {

@@ -69,7 +69,7 @@ public class SpawnCharacter : Hp
     }
     private int indexCash;
     private float distanceCash = 10000;
-    private float cash2;
+    private float distance;
     /// <summary>
     /// Picks the nearest live unit, but the base wins when it is strictly closer. Returns null when
     /// nothing is nearer than 10000 and no base is set.
@@ -80,12 +80,12 @@ public class SpawnCharacter : Hp
         distanceCash = 10000;
         for (int a = 0; a < count; a++)
         {
-            cash2 = Vector2.Distance(_pos, alives[a].transform.position);
-            if (cash2 < distanceCash)
+            distance = Vector2.Distance(_pos, alives[a].transform.position);
+            if (distance < distanceCash)
             {
 
                 indexCash = a;
-                distanceCash = cash2;
+                distanceCash = distance;
             }
         }
 
